@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using GoogleMobileAds.Api;
 using Assets;
-using UnityEngine.SceneManagement;
 public class ClickEvents : MonoBehaviour {
 
     public Animator anim;

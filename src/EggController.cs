@@ -97,7 +97,7 @@ public class EggController : MonoBehaviour
 	}
 	void Update()
 	{
-		Score.text = ScoreCount.ToString();
+		Score.text = ScoreCount < 10 ? "0" + ScoreCount : ScoreCount.ToString();
 		if (GameObject.FindGameObjectWithTag("IsLastPanel"))
 		{
 			GetYValue GG = GameObject.FindGameObjectWithTag("IsLastPanel").GetComponent<GetYValue>();

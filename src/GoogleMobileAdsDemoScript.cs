@@ -29,3 +29,9 @@ public class GoogleMobileAdsDemoHandler : IInAppPurchaseHandler {
 		}
 	}
 }
+
+public class GoogleMobileAdsDemoScript : MonoBehaviour {
+
+	/// <summary>Set by GoogleMobileAdsDemoHandler when a purchase finishes.</summary>
+	public static string OutputMessage;
+}

@@ -52,9 +52,19 @@ namespace Assets
         }
         public void ShowBanner()
         {
+            if (bannerView == null)
+            {
+                RequestBanner1();
+            }
+            bannerView.LoadAd(request);
+            bannerView.Show();
         }
         public void HideBanner()
         {
+            if (bannerView != null)
+            {
+                bannerView.Hide();
+            }
         }
     }
 }
