@@ -138,9 +138,7 @@ namespace UnityEngine
 		internal int frame;
 	}
 
-	public class YieldInstruction { }
-
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
@@ -247,7 +245,7 @@ namespace UnityEngine
 		public static float deltaTime { get { return timeScale / 60f; } }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began }
 
 	public struct Touch
 	{
@@ -366,19 +364,17 @@ namespace UnityEngine
 
 	public class Texture2D : Object
 	{
-		public int width, height;
-		public Texture2D (int width, int height) { this.width = width; this.height = height; }
+		public Texture2D (int width, int height) { }
 	}
 
 	public class Sprite : Object
 	{
-		public Texture2D texture;
-		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture }; }
+		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite (); }
 	}
 
 	public class Canvas : Behaviour { }
 
-	public enum ForceMode2D { Force, Impulse }
+	public enum ForceMode2D { Impulse }
 
 	public class Rigidbody2D : Component
 	{
@@ -395,7 +391,7 @@ namespace UnityEngine
 
 		public void AddForce (Vector2 force, ForceMode2D mode)
 		{
-			velocity = velocity + force * (mode == ForceMode2D.Impulse ? 1f / mass : Time.deltaTime / mass);
+			velocity = velocity + force * (1f / mass);
 		}
 
 		internal override Component Clone ()

@@ -25,6 +25,14 @@ public class FacebookTests : Game {
 	}
 
 	[Fact]
+	public void NewHighScoreInPlayIsPostedWhenSignedIn () {
+		SignInAs ("42,Eve,Egg");
+		Run ("scene EggsGame", "frames 2", "click ClickEvents ConnectWithFacebook", "frames 2", "tap", "frames 40", "tap", "frames 60");
+		Assert.Equal (new[] { "42,Eve Egg,5" }, File.ReadAllLines (ServerFile));
+		Assert.Equal (new[] { "42,Eve Egg,5" }, File.ReadAllLines (FacebookFile));
+	}
+
+	[Fact]
 	public void CancelledSignInLeavesTheGameGoingOn () {
 		Run ("scene EggsGame", "frames 2", "click ClickEvents ConnectWithFacebook", "frames 2");
 		Assert.Contains ("FB: sign-in cancelled", Output);
