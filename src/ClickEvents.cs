@@ -122,6 +122,11 @@ public class ClickEvents : MonoBehaviour {
         bannerView.LoadAd(request);
     }
 
+    void OnDestroy()
+    {
+        bannerView.Destroy();
+    }
+
 
     public void ConnectWithFacebook()
     {
@@ -132,7 +137,6 @@ public class ClickEvents : MonoBehaviour {
   
     void AuthCallBack(IResult result)
     {
-        PlayerPrefs.SetString("UserId",AccessToken.CurrentAccessToken.UserId);
         if (result.Error != null)
         {
           print(result.Error);
@@ -141,6 +145,7 @@ public class ClickEvents : MonoBehaviour {
         {
             if (FB.IsLoggedIn)
             {
+                PlayerPrefs.SetString("UserId",AccessToken.CurrentAccessToken.UserId);
 
                 // Name Api call
                 FB.API("/me?fields=first_name,last_name", HttpMethod.GET, CallBackUserName);

@@ -23,11 +23,11 @@ public class NestMovingLeft : MonoBehaviour {
 		} else {
 			value = -0.020f;
 		}
-		// With positive bound 0 and negative bound 2.2, x at or above 0 steps left and below 0
-		// steps right. The nest then swings around x 0.
+		// With positive bound 0 and negative bound -2.2, x at or above 0 steps left and at or
+		// below -2.2 steps right. The nest then travels between -2.2 and 0.
 		if (IsSmallDistance) {
 			EndPointXPositive = 0.0f;
-			EndPointXNegative = 2.2f;
+			EndPointXNegative = -2.2f;
 		} else if (IsCenterSmallDistance) {
 			EndPointXPositive = 1.2f;
 			EndPointXNegative = -1.2f;

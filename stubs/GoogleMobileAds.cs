@@ -26,6 +26,7 @@ namespace GoogleMobileAds.Api
 		public void LoadAd (AdRequest request) { Console.WriteLine ("BannerView.LoadAd: " + unitId); }
 		public void Show () { Console.WriteLine ("BannerView.Show: " + unitId); }
 		public void Hide () { Console.WriteLine ("BannerView.Hide: " + unitId); }
+		public void Destroy () { Console.WriteLine ("BannerView.Destroy: " + unitId); }
 	}
 
 	public class InterstitialAd

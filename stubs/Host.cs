@@ -43,8 +43,10 @@ namespace UnityEngine
 
 		public static void LoadScene (string name)
 		{
-			foreach (GameObject go in objects)
+			foreach (GameObject go in objects) {
+				Release (go);
 				go.destroyed = true;
+			}
 			objects.Clear ();
 			coroutines.Clear ();
 			resources.Clear ();
@@ -173,6 +175,13 @@ namespace UnityEngine
 			Console.WriteLine (e.GetType ().Name + ": " + e.Message + (at == null ? "" : " (in " + at.DeclaringType.Name + "." + at.Name + ")"));
 		}
 
+		/// <summary>Calls OnDestroy on each script of an object that has woken, as the engine does.</summary>
+		static void Release (GameObject go)
+		{
+			foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour> ().Where (b => b.awoken && !b.destroyed).ToList ())
+				Call (b, "OnDestroy");
+		}
+
 		static void Remove (Object o)
 		{
 			o.destroyed = true;
@@ -181,6 +190,7 @@ namespace UnityEngine
 				return;
 			}
 			GameObject go = (GameObject)o;
+			Release (go);
 			objects.Remove (go);
 			foreach (Component part in go.components)
 				part.destroyed = true;

@@ -36,6 +36,7 @@ public class FacebookTests : Game {
 	public void CancelledSignInLeavesTheGameGoingOn () {
 		Run ("scene EggsGame", "frames 2", "click ClickEvents ConnectWithFacebook", "frames 2");
 		Assert.Contains ("FB: sign-in cancelled", Output);
+		Assert.DoesNotContain ("Exception", Output);
 		Assert.Equal ("", PlayerPrefs.GetString ("UserId"));
 		Assert.NotNull (Find ("ConnectWithFbFirst"));
 		Run ("tap");

@@ -23,6 +23,7 @@ public class MenuTests : Game {
 		ClickEvents before = Clicks;
 		Run ("click ClickEvents Play");
 		Assert.Contains ("Application.LoadLevel: EggsGame", Output);
+		Assert.Contains ("BannerView.Destroy", Output);
 		Assert.NotSame (before, Clicks);
 		Assert.NotNull (Find ("MenuPanel"));
 	}

@@ -49,6 +49,7 @@ namespace Assets
             // Create an empty ad request.
             request = new AdRequest.Builder()
              .Build();
+            bannerView.LoadAd(request);
         }
         public void ShowBanner()
         {
@@ -56,7 +57,6 @@ namespace Assets
             {
                 RequestBanner1();
             }
-            bannerView.LoadAd(request);
             bannerView.Show();
         }
         public void HideBanner()
