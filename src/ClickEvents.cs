@@ -18,7 +18,7 @@ public class ClickEvents : MonoBehaviour {
 
     public GameObject MenuPanel;
 
-    GameObject goPauseScreen;
+    GameObject goHelpScreen;
     private AdmobAds objAds;
     public Text HighScore;
     public Text FacebookLoading;
@@ -57,7 +57,7 @@ public class ClickEvents : MonoBehaviour {
         {
             HighScore.text = "High Score : " + PlayerPrefs.GetInt("HighScore");
         }
-        Assets.AdmobAds.Instance.RequestInstertial();
+        Assets.AdmobAds.Instance.RequestInterstitial();
         if (PlayerPrefs.GetString("UserId") != string.Empty)
         {
             string urlForInsert = "http://galralin.com/EggJump/GetRecordByUserId.php";
@@ -381,10 +381,10 @@ public class ClickEvents : MonoBehaviour {
         {
 
             var entry = (Dictionary<string, object>)score;
-            string Name2 = entry["score"].ToString();
-            if (Convert.ToInt32(Name2) > PlayerPrefs.GetInt("HighScore"))
+            string FacebookScore = entry["score"].ToString();
+            if (Convert.ToInt32(FacebookScore) > PlayerPrefs.GetInt("HighScore"))
             {
-                PlayerPrefs.SetInt("HighScore", Convert.ToInt32(Name2));
+                PlayerPrefs.SetInt("HighScore", Convert.ToInt32(FacebookScore));
                 HighScore.text = "High Score : " + PlayerPrefs.GetInt("HighScore");
             }
         }
@@ -477,7 +477,7 @@ public class ClickEvents : MonoBehaviour {
     public void Help()
     {
         MenuPanel.SetActive(false);
-        goPauseScreen = Instantiate(Resources.Load("Help")) as GameObject;
+        goHelpScreen = Instantiate(Resources.Load("Help")) as GameObject;
 
 
     }

@@ -100,8 +100,8 @@ public class EggController : MonoBehaviour
 		Score.text = ScoreCount < 10 ? "0" + ScoreCount : ScoreCount.ToString();
 		if (GameObject.FindGameObjectWithTag("IsLastPanel"))
 		{
-			GetYValue GG = GameObject.FindGameObjectWithTag("IsLastPanel").GetComponent<GetYValue>();
-			YValue = GG.YValue;
+			GetYValue getYValue = GameObject.FindGameObjectWithTag("IsLastPanel").GetComponent<GetYValue>();
+			YValue = getYValue.YValue;
 			if (YValue != 0.06f)
 				timeLeft += Time.deltaTime;
 		}
@@ -220,7 +220,7 @@ public class EggController : MonoBehaviour
 						p.PauseGameOver();
 						this.gameObject.transform.position=new Vector2(0,-5.4f);
 					}
-					AdmobAds.Instance.ShowInstertial();
+					AdmobAds.Instance.ShowInterstitial();
 
 				}
 				else if (EggsCount >= 1 && !IsAlreadyInvoke)

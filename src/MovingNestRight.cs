@@ -5,7 +5,7 @@ public class MovingNestRight : MonoBehaviour {
 	float value;
 	float YValue;
 	GameObject goEgg;
-	Animator animm;
+	Animator animEgg;
 	public bool IsSlow;
 	public bool IsFast;
 	public bool IsSmallDistance;
@@ -54,7 +54,7 @@ public class MovingNestRight : MonoBehaviour {
 			GetYValue getYValue = GameObject.FindGameObjectWithTag ("IsLastPanel").GetComponent<GetYValue> ();
 			YValue = getYValue.YValue;
 			goEgg = GameObject.FindGameObjectWithTag ("Egg");
-			animm = goEgg.GetComponent<Animator> ();
+			animEgg = goEgg.GetComponent<Animator> ();
 			// Direction flips only while scrolling is stopped (YValue 0).
 			if (YValue == 0.0f) {
 				if (gameObject.transform.position.x >= EndPointXPositive) {

@@ -5,7 +5,7 @@ public class NestMovingDown : MonoBehaviour {
 	float value;
 	public float YValue;
 	GameObject goEgg;
-	Animator animm;
+	Animator animEgg;
 	public bool IsSlow;
 	public bool IsFast;
 	public bool IsSmallDistance;

@@ -25,7 +25,7 @@ namespace Assets
         {
 
         }
-        public void RequestInstertial()
+        public void RequestInterstitial()
         {
             AdRequest request =
             new AdRequest.Builder()
@@ -35,7 +35,7 @@ namespace Assets
             interstitial.LoadAd(request);
 
         }
-        public void ShowInstertial()
+        public void ShowInterstitial()
         {
           if (interstitial.IsLoaded())
           {
