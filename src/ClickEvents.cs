@@ -222,7 +222,7 @@ public class ClickEvents : MonoBehaviour {
         int Counter = 1;
             if (ContentPanel.transform.childCount == 0)
             {
-                string[] RecordsFromDB = www.text.ToString().Split(new[] { "<br>" }, StringSplitOptions.None);
+                string[] RecordsFromDB = www.text.Split(new[] { "<br>" }, StringSplitOptions.None);
                 for (int i = 0; i < RecordsFromDB.Length - 1; i++)
                 {
                     GameObject ScorePanel = Instantiate(ScoreEntryTopPanel) as GameObject;
@@ -237,18 +237,18 @@ public class ClickEvents : MonoBehaviour {
                     var TxtScoreScore = ThisScoreScore.transform.GetChild(0).transform.GetComponent<Text>();
                     var txtIndex = Index.transform.GetChild(0).transform.GetComponent<Text>();
 
-                    string[] RecordsAfterSplit = RecordsFromDB[i].ToString().Split(new[] { "," }, StringSplitOptions.None);
+                    string[] RecordsAfterSplit = RecordsFromDB[i].Split(new[] { "," }, StringSplitOptions.None);
 
-                    string UserId = RecordsAfterSplit[0].ToString();
+                    string UserId = RecordsAfterSplit[0];
                     lstUserIds.Add(UserId);
                     if (TopScoreLoading != null)
                     {
                         TopScoreLoading.text = string.Empty;
                     }
                     Destroy(TopScoreLoading);
-                    TxtScoreName.text = Convert.ToString(RecordsAfterSplit[1]);
-                    TxtScoreScore.text = (Convert.ToString(RecordsAfterSplit[2]));
-                    txtIndex.text = (Counter.ToString());
+                    TxtScoreName.text = RecordsAfterSplit[1];
+                    TxtScoreScore.text = RecordsAfterSplit[2];
+                    txtIndex.text = Counter.ToString();
                     Counter = Counter + 1;
                 }
             }
@@ -327,11 +327,11 @@ public class ClickEvents : MonoBehaviour {
              var txtIndex = Index.transform.GetChild(0).transform.GetComponent<Text>();
              
              TxtScoreName.text = user["name"].ToString();
-             TxtScoreScore.text = (entry["score"].ToString());
+             TxtScoreScore.text = entry["score"].ToString();
              txtIndex.text = Convert.ToString(Counter);
  
              Counter = Counter + 1; 
-            FB.API(String.Empty + user["id"].ToString() + "/picture?type=square&height="+ 100 + "&width=100", HttpMethod.GET,
+            FB.API(user["id"].ToString() + "/picture?type=square&height=100&width=100", HttpMethod.GET,
                    delegate(IGraphResult pictureResult)
                    {
                        if (pictureResult.Error != null)
@@ -396,7 +396,7 @@ public class ClickEvents : MonoBehaviour {
 
         form.AddField("Userid", PlayerPrefs.GetString("UserId"));
         form.AddField("UserName", PlayerPrefs.GetString("UserName"));
-        form.AddField("Score", (PlayerPrefs.GetInt("HighScore").ToString()));
+        form.AddField("Score", PlayerPrefs.GetInt("HighScore").ToString());
 
 
         WWW www = new WWW(urlForInsert, form);

@@ -15,7 +15,7 @@ public class Disable : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         imgFacebook = goFacebook.GetComponent<Image>();
-        imgFacebook.color = new Color32((byte)255, (byte)122, (byte)112, (byte)255);
+        imgFacebook.color = new Color32(255, 122, 112, 255);
 	}
 	
 	// Update is called once per frame
@@ -30,8 +30,8 @@ public class Disable : MonoBehaviour {
         objEvents.HideFacebookPanel();
         imgTopScore = goTopScore.GetComponent<Image>();
         imgFacebook = goFacebook.GetComponent<Image>();
-        imgTopScore.color = new Color32((byte) 255, (byte) 112, (byte) 112, (byte) 255);
-        imgFacebook.color = new Color32((byte)255,(byte) 255, (byte) 255, (byte) 255);
+        imgTopScore.color = new Color32(255, 112, 112, 255);
+        imgFacebook.color = new Color32(255, 255, 255, 255);
     }
    public GameObject Loading;
     public void FacebookPanelDisable()
@@ -41,7 +41,7 @@ public class Disable : MonoBehaviour {
         
         imgTopScore = goTopScore.GetComponent<Image>();
         imgFacebook = goFacebook.GetComponent<Image>();
-        imgFacebook.color = new Color32((byte)255, (byte)112, (byte)112, (byte)255);
-        imgTopScore.color = new Color32((byte)255, (byte) 255, (byte)255, (byte)255);
+        imgFacebook.color = new Color32(255, 112, 112, 255);
+        imgTopScore.color = new Color32(255, 255, 255, 255);
     }
 }

@@ -283,7 +283,7 @@ public class EggController : MonoBehaviour
 		{
 			StartCoroutine(PlusFiveAnim());
 			ScoreCount += 5;
-			if (Convert.ToUInt32(ScoreCount) < 10)
+			if (ScoreCount < 10)
 			{
 				Score.text = "0" + ScoreCount.ToString();
 
@@ -298,7 +298,7 @@ public class EggController : MonoBehaviour
 		else
 		{
 			ScoreCount += 1;
-			if (Convert.ToUInt32(ScoreCount) < 10)
+			if (ScoreCount < 10)
 			{
 				Score.text = "0" + ScoreCount.ToString();
 
