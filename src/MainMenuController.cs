@@ -55,7 +55,7 @@ public class MainMenuController : MonoBehaviour {
 		EggController eggController = GameObject.FindGameObjectWithTag ("Egg").GetComponent<EggController> ();
 		// Taps count only while the gameplay objects are hidden or the game is paused.
 		if (!AllGameObjects.activeInHierarchy || Utils.Pause) {
-			if (Input.touchCount > 0 && Input.touchCount > 0) {
+			if (Input.touchCount > 0) {
 				if (Input.GetTouch (0).phase == TouchPhase.Began && !TopAndFbCanvas.activeInHierarchy) {
 					
 					GameObject goButton = GameObject.FindWithTag ("PauseButton");

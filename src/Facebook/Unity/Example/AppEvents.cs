@@ -12,7 +12,6 @@ namespace Facebook.Unity.Example
             {
                 this.Status = "Logged FB.AppEvent";
                 string levelName = "fb_mobile_achievement_unlocked";
-                float? a = null;
                 Dictionary<string, object> m = new Dictionary<string, object>()
                 {
                   { "fb_description", "Clicked 'Log AppEvent' button" }
