@@ -87,7 +87,7 @@ public static class Scenes {
 	static GameObject ScoreRow (string name, bool picture) {
 		GameObject row = Make (name);
 		string[] texts = { "Points", "Rank", "Name" };
-		for (int i = 0; i < 3; i++) {
+		for (int i = 0; i < texts.Length; i++) {
 			Label (texts [i], Make ("Image" + (i + 1), row), "");
 		}
 		if (picture) {
@@ -156,11 +156,11 @@ public static class Scenes {
 		main.AllGameObjects = all;
 		main.TapToStart = tapToStart;
 		main.Backgrounds = new GameObject[7];
-		for (int i = 0; i < 7; i++) {
+		for (int i = 0; i < main.Backgrounds.Length; i++) {
 			main.Backgrounds [i] = Host.Prefab (Make ("Background" + i));
 		}
 		main.RemainingEggs = new GameObject[12];
-		for (int i = 0; i < 12; i++) {
+		for (int i = 0; i < main.RemainingEggs.Length; i++) {
 			main.RemainingEggs [i] = Host.Prefab (Make ("RemainingEgg" + i, null, -2.5f + 0.3f * i, 4.5f, "RemainingEggs1"));
 		}
 		main.HighScore = highScore;
