@@ -154,13 +154,13 @@ public class ClickEvents : MonoBehaviour {
                 List<string> permissions = new List<string>();
                 permissions.Add("user_friends");
                
-                FB.LogInWithReadPermissions(permissions, AuthCallBack1);
+                FB.LogInWithReadPermissions(permissions, ReadPermissionsCallBack);
 
             }
         }
     }
 
-    void AuthCallBack1(IResult result)
+    void ReadPermissionsCallBack(IResult result)
     {
         if (result.Error != null)
         {

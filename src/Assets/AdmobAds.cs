@@ -42,7 +42,7 @@ namespace Assets
               interstitial.Show();
           } 
         }
-        public void RequestBanner1()
+        public void RequestBanner()
         {
             string adUnitId = "YOUR_BANNER_AD_UNIT_ID";
             bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
@@ -55,7 +55,7 @@ namespace Assets
         {
             if (bannerView == null)
             {
-                RequestBanner1();
+                RequestBanner();
             }
             bannerView.Show();
         }
