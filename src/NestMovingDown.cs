@@ -67,7 +67,6 @@ public class NestMovingDown : MonoBehaviour {
 			}
 		}	
 
-		GameObject goEgg = GameObject.FindGameObjectWithTag ("Egg");
 		// An object tagged IsLastPanel with a GetYValue component must exist on every frame.
 		GetYValue getYValue = GameObject.FindGameObjectWithTag ("IsLastPanel").GetComponent<GetYValue> ();
 		YValue = getYValue.YValue;
